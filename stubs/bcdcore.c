@@ -4,12 +4,15 @@
  * a 4-byte int, a char* 16-bit chars and a string argument a UTF-8 char*. */
 #include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
 #include "labels.h"
 
 #define MODEL_NAME "BCD stand-in scanner"
 #define MODEL_SERIAL "SN-00000001"
 #define WM_SCANNED (0x0400 + 555)
 #define TRUE 1
+#define PIXEL_FORMAT_32BPP_RGB 0x00022009
 
 typedef int BOOL;
 /* A window handle is the address of the window's message function (the MessageWindow stand-in). */
@@ -17,6 +20,7 @@ typedef intptr_t (*window_proc)(intptr_t hWnd, int msg, intptr_t wParam, intptr_
 
 static struct {
 	BOOL open, enabled, beep, auto_scan, vibrator, id, aimer, illumination, trigger_enabled;
+	BOOL stream_initialised, stream_started;
 	intptr_t window;
 	uint32_t trig_timeout, result_type, auto_scan_interval;
 	int32_t lights_mode, scan_image_mode;
@@ -126,5 +130,139 @@ BOOL BcdSetScanLightsMode(int32_t mode) { scanner.lights_mode = mode; return TRU
 void BcdTriggerEnable(BOOL bTrigger) { scanner.trigger_enabled = bTrigger; }
 BOOL BcdIsTriggerEnabled(void) { return scanner.trigger_enabled; }
 
-/* Image sections come with the image functions; with none made, a zero handle is all there is. */
-void BcdDestroyDIBSection(void *hBitmap) { (void)hBitmap; }
+/* libgdiplus, which Mono's System.Drawing runs on. */
+struct gdiplus_startup_input { uint32_t version; void *debug_event_callback; BOOL suppress_background_thread, suppress_external_codecs; };
+int GdiplusStartup(uintptr_t *token, const struct gdiplus_startup_input *input, void *output);
+int GdipCreateBitmapFromScan0(int width, int height, int stride, int format, unsigned char *scan0, void **bitmap);
+int GdipDisposeImage(void *image);
+
+/* BmpFormat of BmpFormat.cs. */
+typedef struct {
+	unsigned char *pBitmapFileHeader;
+	uint32_t uBitmapFileHeaderSize;
+	unsigned char *pBitmapInfoHeader;
+	uint32_t uBitmapInfoHeaderSize;
+	unsigned char *pRgbQuad;
+	uint32_t uRgbQuadSize;
+	unsigned char *pImageData;
+	uint32_t uImageDataSize;
+} BmpFormat;
+
+/* A section is a 32-bit RGB pixel buffer held by a libgdiplus bitmap; the bitmap is its handle,
+ * which Mono's Bitmap.FromHbitmap copies. */
+struct section {
+	void *bitmap;
+	unsigned char *pixels;
+	int width, height;
+	struct section *next;
+};
+static struct section *sections;
+
+void *BcdCreateDIBSection(BmpFormat *pBmp, int32_t width, int32_t height)
+{
+	static uintptr_t gdiplus_token;
+	struct gdiplus_startup_input input = { 1, NULL, 0, 0 };
+	void *output[2];
+	struct section *s;
+
+	if (gdiplus_token == 0 && GdiplusStartup(&gdiplus_token, &input, output) != 0)
+		return NULL;
+	s = calloc(1, sizeof *s);
+	s->width = width;
+	s->height = height;
+	s->pixels = calloc((size_t)width * height, 4);
+	if (GdipCreateBitmapFromScan0(width, height, width * 4, PIXEL_FORMAT_32BPP_RGB, s->pixels, &s->bitmap) != 0) {
+		free(s->pixels);
+		free(s);
+		return NULL;
+	}
+	s->next = sections;
+	sections = s;
+	memset(pBmp, 0, sizeof *pBmp);
+	pBmp->pImageData = s->pixels;
+	pBmp->uImageDataSize = (uint32_t)width * height * 4;
+	return s->bitmap;
+}
+
+void BcdDestroyDIBSection(void *hBitmap)
+{
+	for (struct section **p = &sections; *p != NULL; p = &(*p)->next) {
+		if ((*p)->bitmap == hBitmap) {
+			struct section *s = *p;
+			*p = s->next;
+			GdipDisposeImage(s->bitmap);
+			free(s->pixels);
+			free(s);
+			return;
+		}
+	}
+}
+
+/* Reads a number of a PGM header, passing over white space and comments. */
+static int read_number(FILE *file)
+{
+	int c, n = -1;
+
+	while ((c = fgetc(file)) == '#' || (c != EOF && strchr(" \t\r\n", c) != NULL))
+		if (c == '#')
+			while ((c = fgetc(file)) != EOF && c != '\n')
+				;
+	while (c >= '0' && c <= '9') {
+		n = (n < 0 ? 0 : n * 10) + c - '0';
+		c = fgetc(file);
+	}
+	return n;
+}
+
+/* Writes the scene before the camera, the binary PGM file that BCD_FRAME names, into the
+ * section that owns buffer, scaled to its size by the nearest pixel. */
+static BOOL capture(unsigned char *buffer, uint32_t *size)
+{
+	const char *path = getenv("BCD_FRAME");
+	struct section *s = sections;
+	FILE *file;
+	unsigned char *gray = NULL;
+	int width, height, maxval;
+	BOOL read = 0;
+
+	*size = 0;
+	while (s != NULL && s->pixels != buffer)
+		s = s->next;
+	if (s == NULL || path == NULL || (file = fopen(path, "rb")) == NULL)
+		return 0;
+	if (fgetc(file) == 'P' && fgetc(file) == '5' && (width = read_number(file)) > 0
+		&& (height = read_number(file)) > 0 && (maxval = read_number(file)) > 0 && maxval < 256) {
+		gray = malloc((size_t)width * height);
+		read = fread(gray, 1, (size_t)width * height, file) == (size_t)width * height;
+	}
+	fclose(file);
+	if (read) {
+		for (int y = 0; y < s->height; y++) {
+			for (int x = 0; x < s->width; x++) {
+				uint32_t g = gray[(size_t)(y * height / s->height) * width + x * width / s->width] * 255u / maxval;
+				((uint32_t *)s->pixels)[(size_t)y * s->width + x] = 0xFF000000u | g << 16 | g << 8 | g;
+			}
+		}
+		*size = (uint32_t)s->width * s->height * 4;
+	}
+	free(gray);
+	return read;
+}
+
+BOOL BcdGetCaptureImage(unsigned char *pImageBuffer, uint32_t *pImageSize)
+{
+	return capture(pImageBuffer, pImageSize);
+}
+
+BOOL BcdImageStreamInit(void) { scanner.stream_initialised = TRUE; return TRUE; }
+BOOL BcdImageStreamStart(void) { scanner.stream_started = TRUE; return TRUE; }
+BOOL BcdImageStreamStop(void) { scanner.stream_started = 0; return TRUE; }
+
+BOOL BcdImageStreamRead(unsigned char *pImageBuffer, uint32_t *pImageSize)
+{
+	if (!scanner.stream_started) {
+		*pImageSize = 0;
+		return 0;
+	}
+	return capture(pImageBuffer, pImageSize);
+}

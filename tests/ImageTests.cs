@@ -1,0 +1,88 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace BCD.net.Tests
+{
+	public class ImageTests
+	{
+		// A 752×480 frame of gray 30 with a block of gray 220 at x 100-299, y 50-149.
+		private static void WriteFrame()
+		{
+			string path = Path.GetTempFileName();
+			byte[] header = Encoding.ASCII.GetBytes("P5\n# test frame\n752 480\n255\n");
+			byte[] pixels = new byte[752 * 480];
+			for (int y = 0; y < 480; y++)
+				for (int x = 0; x < 752; x++)
+					pixels[y * 752 + x] = (byte)(x >= 100 && x < 300 && y >= 50 && y < 150 ? 220 : 30);
+			using (FileStream file = File.Create(path))
+			{
+				file.Write(header, 0, header.Length);
+				file.Write(pixels, 0, pixels.Length);
+			}
+			Environment.SetEnvironmentVariable("BCD_FRAME", path);
+		}
+
+		private static int Gray(Bitmap bitmap, int x, int y)
+		{
+			Color color = bitmap.GetPixel(x, y);
+			Assert.Equal(color.R, color.B);
+			return color.G;
+		}
+
+		[Fact]
+		public void CaptureGivesTheFrameAtFullSize()
+		{
+			WriteFrame();
+			CBScanner scanner = new CBScanner();
+			Assert.True(scanner.SetImageBitmap(false));
+			Assert.True(scanner.CaptureImage());
+
+			using (Bitmap bitmap = scanner.GetImageBitmap(false))
+			{
+				Assert.Equal(new Size(752, 480), bitmap.Size);
+				Assert.Equal(30, Gray(bitmap, 99, 50));
+				Assert.Equal(220, Gray(bitmap, 100, 50));
+				Assert.Equal(220, Gray(bitmap, 299, 149));
+				Assert.Equal(30, Gray(bitmap, 300, 149));
+				Assert.Equal(30, Gray(bitmap, 200, 150));
+			}
+			scanner.Close();
+		}
+
+		[Fact]
+		public void PreviewStreamGivesTheFrameAtHalfSizeUntilStopped()
+		{
+			WriteFrame();
+			CBScanner scanner = new CBScanner();
+			scanner.SetImageBitmap(true);
+			scanner.ImageStreamInit();
+			Assert.True(scanner.ImageStreamStart());
+			Assert.True(scanner.ImageStreamRead());
+
+			using (Bitmap bitmap = scanner.GetImageBitmap(true))
+			{
+				Assert.Equal(new Size(376, 240), bitmap.Size);
+				Assert.Equal(30, Gray(bitmap, 49, 25));
+				Assert.Equal(220, Gray(bitmap, 50, 25));
+				Assert.Equal(220, Gray(bitmap, 149, 74));
+				Assert.Equal(30, Gray(bitmap, 150, 74));
+			}
+			scanner.ImageStreamStop();
+			Assert.False(scanner.ImageStreamRead());
+			scanner.Close();
+		}
+
+		[Fact]
+		public void CaptureWithoutAFrameFails()
+		{
+			Environment.SetEnvironmentVariable("BCD_FRAME", Path.Combine(Path.GetTempPath(), "no-such-frame.pgm"));
+			CBScanner scanner = new CBScanner();
+			scanner.SetImageBitmap(false);
+			Assert.False(scanner.CaptureImage());
+			scanner.Close();
+		}
+	}
+}
