@@ -9,12 +9,17 @@ namespace BCD.net.Tests
 	{
 		private const int EAN13 = 4;
 
-		// A new scanner, with the labels before it in a file that BCD_LABELS names.
-		internal static CBScanner Open(params string[] labels)
+		// Puts the labels before the scanner, in a file that BCD_LABELS names.
+		internal static void HoldLabels(params string[] labels)
 		{
 			string path = Path.GetTempFileName();
 			File.WriteAllLines(path, labels);
 			Environment.SetEnvironmentVariable("BCD_LABELS", path);
+		}
+
+		private static CBScanner Open(params string[] labels)
+		{
+			HoldLabels(labels);
 			return new CBScanner();
 		}
 
