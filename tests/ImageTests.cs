@@ -32,6 +32,18 @@ namespace BCD.net.Tests
 			return color.G;
 		}
 
+		// The bitmap has the frame's size and its block of 220, from left to right and top to
+		// bottom exclusive, on gray 30.
+		private static void AssertFrame(Bitmap bitmap, Size size, int left, int top, int right, int bottom)
+		{
+			Assert.Equal(size, bitmap.Size);
+			Assert.Equal(30, Gray(bitmap, left - 1, top));
+			Assert.Equal(220, Gray(bitmap, left, top));
+			Assert.Equal(220, Gray(bitmap, right - 1, bottom - 1));
+			Assert.Equal(30, Gray(bitmap, right, bottom - 1));
+			Assert.Equal(30, Gray(bitmap, left, bottom));
+		}
+
 		[Fact]
 		public void CaptureGivesTheFrameAtFullSize()
 		{
@@ -41,14 +53,7 @@ namespace BCD.net.Tests
 			Assert.True(scanner.CaptureImage());
 
 			using (Bitmap bitmap = scanner.GetImageBitmap(false))
-			{
-				Assert.Equal(new Size(752, 480), bitmap.Size);
-				Assert.Equal(30, Gray(bitmap, 99, 50));
-				Assert.Equal(220, Gray(bitmap, 100, 50));
-				Assert.Equal(220, Gray(bitmap, 299, 149));
-				Assert.Equal(30, Gray(bitmap, 300, 149));
-				Assert.Equal(30, Gray(bitmap, 200, 150));
-			}
+				AssertFrame(bitmap, new Size(752, 480), 100, 50, 300, 150);
 			scanner.Close();
 		}
 
@@ -63,13 +68,7 @@ namespace BCD.net.Tests
 			Assert.True(scanner.ImageStreamRead());
 
 			using (Bitmap bitmap = scanner.GetImageBitmap(true))
-			{
-				Assert.Equal(new Size(376, 240), bitmap.Size);
-				Assert.Equal(30, Gray(bitmap, 49, 25));
-				Assert.Equal(220, Gray(bitmap, 50, 25));
-				Assert.Equal(220, Gray(bitmap, 149, 74));
-				Assert.Equal(30, Gray(bitmap, 150, 74));
-			}
+				AssertFrame(bitmap, new Size(376, 240), 50, 25, 150, 75);
 			scanner.ImageStreamStop();
 			Assert.False(scanner.ImageStreamRead());
 			scanner.Close();
