@@ -215,8 +215,8 @@ static int read_number(FILE *file)
 }
 
 /* Writes the scene before the camera, the binary PGM file that BCD_FRAME names, into the
- * section that owns buffer, scaled to its size by the nearest pixel. */
-static BOOL capture(unsigned char *buffer, uint32_t *size)
+ * section that owns the buffer, scaled to its size by the nearest pixel. */
+BOOL BcdGetCaptureImage(unsigned char *pImageBuffer, uint32_t *pImageSize)
 {
 	const char *path = getenv("BCD_FRAME");
 	struct section *s = sections;
@@ -225,8 +225,8 @@ static BOOL capture(unsigned char *buffer, uint32_t *size)
 	int width, height, maxval;
 	BOOL read = 0;
 
-	*size = 0;
-	while (s != NULL && s->pixels != buffer)
+	*pImageSize = 0;
+	while (s != NULL && s->pixels != pImageBuffer)
 		s = s->next;
 	if (s == NULL || path == NULL || (file = fopen(path, "rb")) == NULL)
 		return 0;
@@ -243,15 +243,10 @@ static BOOL capture(unsigned char *buffer, uint32_t *size)
 				((uint32_t *)s->pixels)[(size_t)y * s->width + x] = 0xFF000000u | g << 16 | g << 8 | g;
 			}
 		}
-		*size = (uint32_t)s->width * s->height * 4;
+		*pImageSize = (uint32_t)s->width * s->height * 4;
 	}
 	free(gray);
 	return read;
-}
-
-BOOL BcdGetCaptureImage(unsigned char *pImageBuffer, uint32_t *pImageSize)
-{
-	return capture(pImageBuffer, pImageSize);
 }
 
 BOOL BcdImageStreamInit(void) { scanner.stream_initialised = TRUE; return TRUE; }
@@ -264,5 +259,5 @@ BOOL BcdImageStreamRead(unsigned char *pImageBuffer, uint32_t *pImageSize)
 		*pImageSize = 0;
 		return 0;
 	}
-	return capture(pImageBuffer, pImageSize);
+	return BcdGetCaptureImage(pImageBuffer, pImageSize);
 }
