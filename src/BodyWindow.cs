@@ -30,9 +30,8 @@ namespace BCD.net
         {
             if (asciiCode >= 0 && asciiCode <= 255)
             {
-                System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
-                byte[] byteArray = new byte[] { (byte)asciiCode };
-                string strCharacter = asciiEncoding.GetString(byteArray,0,1);
+                // Each byte keeps its value as a char; ASCII decoding would turn 128-255 into '?'.
+                string strCharacter = ((char)asciiCode).ToString();
                 return (strCharacter);
             }
             else

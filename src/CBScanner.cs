@@ -194,10 +194,13 @@ namespace BCD.net
 		public void Close()
 		{
 			BcdSetScanImageMode(0);	// for no use of preview image.
-			// Both handles are still IntPtr.Zero if SetImageBitmap never ran.
+			// Both handles are IntPtr.Zero if SetImageBitmap never ran or an earlier Close released
+			// them; they are reset so that nothing frees them twice.
 			BcdDestroyDIBSection(_hBitmapPreview);
 			BcdDestroyDIBSection(_hBitmapCapture);
+			_hBitmapPreview = _hBitmapCapture = IntPtr.Zero;
 			BcdClose();
+			scanMsgWnd.Dispose();
 		}
 
 		/// <summary>
@@ -498,6 +501,9 @@ namespace BCD.net
 			BcdSetScanImageMode(1);
 			BmpFormat bmp;
 
+			// The sections of an earlier call are released before new ones replace them.
+			BcdDestroyDIBSection(_hBitmapPreview);
+			BcdDestroyDIBSection(_hBitmapCapture);
 			// bmp starts uninitialised; the driver fills it, and copying it to the field keeps its
 			// pointers after this method returns.
 			_hBitmapPreview = BcdCreateDIBSection(&bmp, (int)PREVIEW_SIZE.PREVIEW_SOURCE_WIDTH, (int)PREVIEW_SIZE.PREVIEW_SOURCE_HEIGHT);
@@ -523,7 +529,7 @@ namespace BCD.net
 		/// <returns></returns>
 		public Bitmap GetImageBitmap(bool bPreview)
 		{
-			// Handles are IntPtr.Zero until SetImageBitmap has run.
+			// Handles are IntPtr.Zero until SetImageBitmap has run, and again after Close.
 			if (bPreview == true)
 				return Bitmap.FromHbitmap(_hBitmapPreview);	// 376×240 image for preview
 			else

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -71,6 +72,25 @@ namespace BCD.net.Tests
 				AssertFrame(bitmap, new Size(376, 240), 50, 25, 150, 75);
 			scanner.ImageStreamStop();
 			Assert.False(scanner.ImageStreamRead());
+			scanner.Close();
+		}
+
+		[Fact]
+		public void SwitchingBetweenPreviewAndCaptureReleasesTheEarlierSections()
+		{
+			WriteFrame();
+			CBScanner scanner = new CBScanner();
+			Process process = Process.GetCurrentProcess();
+			long before = process.WorkingSet64;
+			// Each capture fills a 752×480×4 buffer: 100 kept sections would hold about 140 MiB.
+			for (int i = 0; i < 100; i++)
+			{
+				scanner.SetImageBitmap(i % 2 == 0);
+				Assert.True(scanner.CaptureImage());
+			}
+			process.Refresh();
+
+			Assert.True(process.WorkingSet64 - before < 50L * 1024 * 1024);
 			scanner.Close();
 		}
 
