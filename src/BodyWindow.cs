@@ -31,8 +31,7 @@ namespace BCD.net
             if (asciiCode >= 0 && asciiCode <= 255)
             {
                 // Each byte keeps its value as a char; ASCII decoding would turn 128-255 into '?'.
-                string strCharacter = ((char)asciiCode).ToString();
-                return (strCharacter);
+                return ((char)asciiCode).ToString();
             }
             else
             {
@@ -45,7 +44,7 @@ namespace BCD.net
             m_unLen = 0;
             foreach (byte InByte in InBytes)
             {
-                m_StrBarCodeData = m_StrBarCodeData + Chr(InByte).ToString();
+                m_StrBarCodeData = m_StrBarCodeData + Chr(InByte);
                 if (InByte == 0) break;
                 m_unLen++;
             }

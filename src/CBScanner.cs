@@ -123,13 +123,12 @@ namespace BCD.net
 			// Simple WndProc but captures our given constants
 			  protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
 			  {
-					int msg = m.Msg;
-					switch (msg)
+					switch (m.Msg)
 					{
 						case CBScanner.WM_SCANNED: // SCAN Data ready event
 							// LParam carries the scan error code; it is stored before the handler
 							// runs because CallScanMsgEventHandle passes err to subscribers.
-							_scanclass.err = (m.LParam).ToInt32();
+							_scanclass.err = m.LParam.ToInt32();
 							_scanclass.CallScanMsgEventHandle();
 							break;
 						default:
@@ -166,10 +165,9 @@ namespace BCD.net
 				Close();
 				scanMsgWnd.Dispose();
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-                string str = ex.Message;
-            }
+			}
 
 			// Create message window.
 			scanMsgWnd = new CScanMsgWnd(this);
@@ -214,7 +212,7 @@ namespace BCD.net
             string scanText = "";
             while (*pScanText != 0)
             {
-                scanText += (char)(*pScanText++);
+                scanText += *pScanText++;
             };
 
             // With no subscriber the text is still read but nothing is reported.
@@ -294,7 +292,7 @@ namespace BCD.net
             string barStr = "";
             while (*pBarTypeString != 0)
             {
-                barStr += (char)(*pBarTypeString++);
+                barStr += *pBarTypeString++;
             };
 
             return barStr;
@@ -347,7 +345,7 @@ namespace BCD.net
             string modelName = "";
             while (*pModelName != 0)
             {
-                modelName += (char)(*pModelName++);
+                modelName += *pModelName++;
             };
 
 			return modelName;
@@ -363,7 +361,7 @@ namespace BCD.net
             string modelSerialNumber = "";
             while (*pModelSerialNumber != 0)
             {
-                modelSerialNumber += (char)(*pModelSerialNumber++);
+                modelSerialNumber += *pModelSerialNumber++;
             };
 
 			return modelSerialNumber;
@@ -530,7 +528,7 @@ namespace BCD.net
 		public Bitmap GetImageBitmap(bool bPreview)
 		{
 			// Handles are IntPtr.Zero until SetImageBitmap has run, and again after Close.
-			if (bPreview == true)
+			if (bPreview)
 				return Bitmap.FromHbitmap(_hBitmapPreview);	// 376×240 image for preview
 			else
 				return Bitmap.FromHbitmap(_hBitmapCapture);	// 752×480 image for capture
